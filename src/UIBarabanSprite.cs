@@ -165,6 +165,11 @@ public class UIBarabanSprite : UISprite
 			animation.Restart();
 			// The wipe plays for half a second before the merged wild is created.
 			yield return new WaitForSeconds(0.5f);
+			if (goWipe == null)
+			{
+				Destroy(go);
+				yield break;
+			}
 		}
 
 		var animationSprite = go.AddComponent<UISprite>();
@@ -179,7 +184,8 @@ public class UIBarabanSprite : UISprite
 		yield return new WaitForSeconds(0.1f);
 		// The mark shows its animation sprite 0.1 s after the overlay starts. The wipe is removed
 		// 0.4 s later, one second after it began.
-		spriteName = m_markInfo.animationInfo.sprite;
+		if (go != null)
+			spriteName = m_markInfo.animationInfo.sprite;
 		yield return new WaitForSeconds(0.4f);
 
 		Destroy(goWipe);

@@ -39,7 +39,7 @@ public class UISpriteAnimation : MonoBehaviour
 	{
 		UISprite sprite = GetComponent<UISprite>();
 		string[] frames = sprite.atlas.spriteNames.Where(n => n.StartsWith(namePrefix)).OrderBy(n => n).ToArray();
-		// Shows the atlas's sprites named namePrefix..., the last for the interval too; a later Restart ends this loop.
+		// Loops the namePrefix frames, the last for the interval too; a later Restart ends it.
 		for (int i = 0; run == m_run && frames.Length > 0; i = (i + 1) % frames.Length)
 		{
 			sprite.spriteName = frames[i];

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine, with what the scripts call; time passes only by Time.Advance.
+// A plain stand-in for the Unity engine; time passes only by Time.Advance.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-		internal void Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+		internal void Call(string method) => GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, null);
 	}
 
 	public class Transform : Component, IEnumerable

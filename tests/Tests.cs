@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in's state is static: the tests stay in one class, and each destroys all it made.
+// The stand-in's state is static: one test class, each test destroying all it made.
 public class Tests : IDisposable
 {
 	readonly UISlotController slot;
@@ -53,7 +53,6 @@ public class Tests : IDisposable
 		bonus.markInfo = bonus.markInfo;
 		slot.AnimateBonus();
 		Assert.Equal(new float[] { 210 }, Heights());
-		GameObject.Destroy(Mark(EExtraMarkType.scatter, 100).gameObject);
 		slot.AnimateScatter();
 		Assert.Equal(new float[] { 210, 10 }, Heights());
 		Time.Advance(0.1f);
@@ -62,7 +61,7 @@ public class Tests : IDisposable
 		Assert.Equal(("still", 0), (bonus.spriteName, Overlays().Length));
 	}
 
-	// Wilds at 200 and -200 stay apart, each animating as any winning mark.
+	// Wilds at 200 and -200 stay apart.
 	[Fact]
 	public void WinningMarkPulsesAndGetsAnOverlayThatStepsThroughItsFrames()
 	{
@@ -102,6 +101,12 @@ public class Tests : IDisposable
 		Assert.Empty(Overlays());
 		wilds[0].Animate();
 		Assert.Single(Overlays());
+		slot.Spin();
+		wilds[0].Animate();
+		Time.Advance(0.55f);
+		slot.Spin();
+		Time.Advance(1);
+		Assert.Equal("still", wilds[0].spriteName);
 	}
 
 	[Fact]
